@@ -35,10 +35,6 @@ public class RL_MechaAction : GenericAction
         }
     }
 
-    /// <summary>
-    /// Unlike MechaAction, this does not clear the engineer's FoundMecha, so its next board attempt
-    /// may reuse the old mecha.
-    /// </summary>
     protected override void PerformExtraAction()
     {
         if (CurrentPlayer != null)
@@ -51,6 +47,7 @@ public class RL_MechaAction : GenericAction
             playerInput.IsJoystick = false;
             playerInput.ClearInput();
             
+            CurrentPlayer.GetComponent<EngineerAction>().FoundMecha = null;
             GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             GetComponent<MechaRotation>().enabled = false;
             GetComponent<GenericMovement>().enabled = false;
