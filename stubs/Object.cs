@@ -135,7 +135,7 @@ namespace UnityEngine
 
         public Transform transform => (Transform)Components[0];
         public bool activeSelf => _active;
-        public bool activeInHierarchy => _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         internal bool InScene => !IsPrefab && !Destroyed;
         internal override bool Gone => Destroyed;
 

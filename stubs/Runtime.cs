@@ -129,7 +129,7 @@ namespace UnityEngine
             this.order = order;
         }
 
-        public int order { get; }
+        internal int order { get; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

@@ -81,7 +81,7 @@ public class GameTests
         var engineer = Find<EngineerAction>().transform;
         var start = engineer.position.x;
         Game.Run("51 Horizontal=1");
-        Assert.Equal(start + engineer.GetComponent<GenericMovement>().Speed * 50 * Engine.FrameTime, engineer.position.x, 3);
+        Assert.Equal(start + engineer.GetComponent<GenericMovement>().Speed * 50 * Time.deltaTime, engineer.position.x, 3);
         Game.Run("2");
         var stopped = engineer.position;
         Game.Run("10");
@@ -133,7 +133,7 @@ public class GameTests
         Assert.False(engineer.activeSelf);
         var start = mecha.position.x;
         Game.Run("11 Horizontal=1");
-        Assert.Equal(start + mecha.GetComponent<GenericMovement>().Speed * 10 * Engine.FrameTime, mecha.position.x, 3);
+        Assert.Equal(start + mecha.GetComponent<GenericMovement>().Speed * 10 * Time.deltaTime, mecha.position.x, 3);
     }
 
     [Fact]
