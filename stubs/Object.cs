@@ -166,7 +166,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-        public override string name { get => gameObject.name; set => gameObject.name = value; }
+        public override string name => gameObject.name;
         internal override bool Gone => gameObject.Destroyed;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
