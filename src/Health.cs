@@ -14,6 +14,10 @@ public class Health : MonoBehaviour
     
     public void OnDamage(float damage)
     {
+        // An enemy already at zero health is dying; further hits before its destroy do nothing.
+        if (HealthPoints <= 0)
+            return;
+
         HealthPoints -= damage;
         // Hits that drop health to zero or below fire the kill event, spawn particles and destroy
         // the enemy.

@@ -21,7 +21,7 @@ public class SpaceshipBuilder : MonoBehaviour
         {
             for (int c = 0; c < Columns; c++)
             {
-                var pos = new Vector2(r*ShipTilePrefab.transform.localScale.x, c*ShipTilePrefab.transform.localScale.x);
+                var pos = new Vector2(r*ShipTilePrefab.transform.localScale.x, c*ShipTilePrefab.transform.localScale.y);
 
                 Instantiate(ShipTilePrefab, pos, Quaternion.identity, transform);
             }
