@@ -22,7 +22,7 @@ public class EngineerAction : GenericAction
     protected override void PerformAction()
     {
         _animator.SetTrigger("Repair");
-        var collisions = Physics2D.OverlapCircleAll((Vector2)transform.position, 0.25f, TileMask);
+        var collisions = Physics2D.OverlapCircleAll(transform.position, 0.25f, TileMask);
         foreach(var collision in collisions)
         {
             var tile = collision.GetComponent<ShipTile>();
@@ -43,7 +43,7 @@ public class EngineerAction : GenericAction
         // twice.
         if (OnMecha) return;
 
-        var collisions = Physics2D.OverlapCircleAll((Vector2)transform.position, 0.5f);
+        var collisions = Physics2D.OverlapCircleAll(transform.position, 0.5f);
         foreach (var collision in collisions)
         {
             // If several mechas are in range, the last one in the overlap results wins.

@@ -40,7 +40,7 @@ public class GenericRotation : MonoBehaviour
         {
             // Adding and then subtracting the position leaves just the stick vector, normalized.
             var joystickPos = (Vector2)transform.position + new Vector2(_playerInput.RightStickHorizontal, _playerInput.RightStickVertical);
-            var direction = ((Vector2)joystickPos - (Vector2)transform.position).normalized;
+            var direction = (joystickPos - (Vector2)transform.position).normalized;
             transform.up = direction;
         }
     }

@@ -22,7 +22,7 @@ public class MechaRotation : GenericRotation
         if (_playerInput.RightStickHorizontal != 0 || _playerInput.RightStickVertical != 0)
         {
             var joystickPos = (Vector2)transform.position + new Vector2(_playerInput.RightStickHorizontal, _playerInput.RightStickVertical);
-            var direction = ((Vector2)joystickPos - (Vector2)transform.position).normalized;
+            var direction = (joystickPos - (Vector2)transform.position).normalized;
             transform.up = Vector2.MoveTowards(transform.up, direction, RotationSpeed * Time.deltaTime);
         }
     }

@@ -79,7 +79,7 @@ public class RL_MechaAction : GenericAction
 
     private void DamageTile()
     {
-        var collisions = Physics2D.OverlapCircleAll((Vector2)transform.position, 0.25f, TileMask);
+        var collisions = Physics2D.OverlapCircleAll(transform.position, 0.25f, TileMask);
         foreach (var collision in collisions)
         {
             var tile = collision.GetComponent<ShipTile>();
@@ -101,7 +101,7 @@ public class RL_MechaAction : GenericAction
     protected virtual void DamageGround()
     {
         // Layer mask 256 selects only layer 8.
-        var ground = Physics2D.OverlapCircleAll((Vector2)transform.position, 0.5f, 256);
+        var ground = Physics2D.OverlapCircleAll(transform.position, 0.5f, 256);
         foreach (var item in ground)
         {
             var tile = item.GetComponent<ShipTile>();
