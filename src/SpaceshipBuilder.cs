@@ -27,11 +27,8 @@ public class SpaceshipBuilder : MonoBehaviour
             }
         }
 
-        var offset = transform.position;
         // Integer division: 5 rows and 4 columns shift by (2, 2), so odd counts leave the grid off
         // centre by half a tile.
-        offset -= new Vector3(Rows/2, Columns/2, 0);
-
-        transform.position = offset;
+        transform.position -= new Vector3(Rows/2, Columns/2, 0);
     }
 }
